@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the camera feed on this object's renderer, or hides it and shows a dialog when camera
+/// permission is missing.
+/// </summary>
+public class WebcamManager : MonoBehaviour
+{
+    void Start()
+    {
+        var b = Application.HasUserAuthorization(UserAuthorization.WebCam);
+        if (b)
+        {
+            gameObject.SetActive(true);
+            var cam = new WebCamTexture(1920, 1080);
+            // Uses the first camera that is not front-facing; if there is none, the default device
+            // is used.
+            for (int i = 0; i < WebCamTexture.devices.Length; i++)
+            {
+                if (!WebCamTexture.devices[i].isFrontFacing)
+                {
+                    cam.deviceName = WebCamTexture.devices[i].name;
+                    break;
+                }
+            }
+            var mat = GetComponent<Renderer>();
+            mat.material.mainTexture = cam;
+            cam.Play();
+        }
+        else {
+            gameObject.SetActive(false);
+            PnlMgr.Instance.Open(UIPnlName.DialogUI,"请确认游戏开启了摄像机权限");
+
+        }
+    }
+}
