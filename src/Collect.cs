@@ -51,7 +51,8 @@ public class Collect : MonoBehaviour {
     {
         if(isOpen)
         {
-            isOpen = Application.HasUserAuthorization(UserAuthorization.WebCam);
+            if (Application.HasUserAuthorization(UserAuthorization.WebCam))
+                gyroCam.AttachGyro();
         }
         else
         {

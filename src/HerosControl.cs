@@ -215,7 +215,7 @@ public class HerosControl : MonoBehaviour
     public void CreateSpriteModel()
     {
         Debug.Log("随机生成精灵");
-        CfgSprites cfg = sprites[Random.Range(0, sprites.Count - 1)];
+        CfgSprites cfg = sprites[Random.Range(0, sprites.Count)];
         otsprites.Add(CreateModel(cfg, maxDistance));
         SaveHerosControlData();
     }
@@ -228,7 +228,7 @@ public class HerosControl : MonoBehaviour
         #region 随机生成精灵
         // The spot is fixed now and marked by the effect. The pet appears there after 2 seconds,
         // which is also when the effect is destroyed.
-        CfgSprites cfgSp = sprites[Random.Range(0, sprites.Count - 1)];
+        CfgSprites cfgSp = sprites[Random.Range(0, sprites.Count)];
         Vector3 targetPos = GetModelPos(minDistance, true);
         CreteEffectModel(targetPos);
         GameMgr.Instance.WaitDo(2, () =>
@@ -246,7 +246,7 @@ public class HerosControl : MonoBehaviour
     {
         Debug.Log("随机生成其它玩家");
         // Starts at index 1 because monsters[0] is the entry used for ads.
-        CfgMonsters cfg = monsters[Random.Range(1, monsters.Count - 1)];
+        CfgMonsters cfg = monsters[Random.Range(1, monsters.Count)];
         otherObjs.Add(CreateModel(cfg, maxDistance));
         SaveHerosControlData();
     }

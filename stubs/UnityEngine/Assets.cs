@@ -97,8 +97,23 @@ namespace UnityEngine
                 normals[i] = normals[i].normalized;
         }
 
-        /// <summary>The stand-in works out no bounds: nothing is culled, as nothing is drawn.</summary>
-        public void RecalculateBounds() { }
+        public Bounds bounds;
+
+        public void RecalculateBounds()
+        {
+            if (vertices.Length == 0)
+            {
+                bounds = new Bounds();
+                return;
+            }
+            Vector3 min = vertices[0], max = vertices[0];
+            foreach (Vector3 v in vertices)
+            {
+                min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
+                max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
+            }
+            bounds = new Bounds((min + max) / 2, max - min);
+        }
     }
 
     public class Texture : Object

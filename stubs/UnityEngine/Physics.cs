@@ -68,6 +68,9 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
+        /// <summary>The collider's bounding box, around its bounding sphere.</summary>
+        public Bounds bounds { get { return new Bounds(Center, Vector3.one * (2 * Radius)); } }
+
         internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy && !gameObject.asset; } }
 
         internal virtual Vector3 Center { get { return transform.position; } }
