@@ -59,6 +59,51 @@ public abstract class GameTest : IDisposable
 
     protected static bool Shown(string path) { return Host.Resolve(path).activeInHierarchy; }
 
+    /// <summary>The open dialog's text, or null when none is open.</summary>
+    protected static string Dialog
+    {
+        get
+        {
+            GameObject dialog = GameObject.Find("UI Root/UICamera/DialogUI(Clone)");
+            return dialog == null ? null : dialog.transform.Find("Text").GetComponent<UILabel>().text;
+        }
+    }
+
+    protected static T[] All<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>(); }
+
+    /// <summary>Taps a creature, box or rival where the map camera shows it.</summary>
+    protected void Tap(Entity entity)
+    {
+        Vector3 p = PlayerControl.Instance.mainCamera.WorldToScreenPoint(entity.GetComponent<Collider>().bounds.center);
+        Do("tap " + p.x + " " + p.y);
+    }
+
+    /// <summary>Puts an entity on the map at an offset from the hero, where the map camera sees it.</summary>
+    protected static T Near<T>(Vector3 offset) where T : Entity
+    {
+        T entity = All<T>()[0];
+        entity.transform.position = PlayerControl.Instance.follow.transform.position + offset;
+        return entity;
+    }
+
+    /// <summary>Grabs the ball where the catch camera shows it and swipes straight up; the seed
+    /// decides the catch draw (2 passes, 1 fails).</summary>
+    protected void Throw(int seed)
+    {
+        Vector3 p = Collect.Instance.gyroCamera.WorldToScreenPoint(Collect.Instance.pokeball.transform.position);
+        UnityEngine.Random.InitState(seed);
+        Do("swipe " + p.x + " " + p.y + " " + p.x + " 1200");
+    }
+
+    /// <summary>A lure, then a tap on the creature it brings: the catch screen.</summary>
+    protected Pet LureAndTap()
+    {
+        Do("click MainUI(Clone)/Lure", "wait 2.2");
+        Pet pet = All<Pet>()[All<Pet>().Length - 1];
+        Tap(pet);
+        return pet;
+    }
+
     /// <summary>A first start: name, first hero, main map.</summary>
     protected void NewPlayer(string name = "Ash")
     {
