@@ -28,5 +28,7 @@ public static class Program
             }
         }
         PlayerPrefs.Save();
+        if (Engine.quit)
+            Console.WriteLine("The game quit.");
     }
 }
