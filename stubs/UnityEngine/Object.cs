@@ -29,8 +29,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
 
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
