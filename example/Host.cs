@@ -54,23 +54,25 @@ public static class Host
         return new Touch { fingerId = id, position = position, deltaPosition = delta, phase = phase };
     }
 
-    /// <summary>A press at p, moved to q over a few frames, then lifted where it stopped.</summary>
+    /// <summary>A press at p, moved to q over a few frames, then lifted where it stopped; with a
+    /// second finger at an offset from the first, a two-finger drag.</summary>
     static void Drag(Vector2 p, Vector2 q, Vector2? second = null)
     {
         const int steps = 8;
-        Vector2 offset = second ?? Vector2.zero;
-        Frame(second == null ? new[] { Finger(0, p, Vector2.zero, TouchPhase.Began) }
-                             : new[] { Finger(0, p, Vector2.zero, TouchPhase.Began), Finger(1, p + offset, Vector2.zero, TouchPhase.Began) });
+        Touch[] Fingers(Vector2 at, Vector2 delta, TouchPhase phase)
+        {
+            Touch first = Finger(0, at, delta, phase);
+            return second == null ? new[] { first } : new[] { first, Finger(1, at + second.Value, delta, phase) };
+        }
+        Frame(Fingers(p, Vector2.zero, TouchPhase.Began));
         Vector2 last = p;
         for (int i = 1; i <= steps; i++)
         {
             Vector2 now = p + (q - p) * ((float)i / steps);
-            Touch first = Finger(0, now, now - last, TouchPhase.Moved);
-            Frame(second == null ? new[] { first } : new[] { first, Finger(1, now + offset, now - last, TouchPhase.Moved) });
+            Frame(Fingers(now, now - last, TouchPhase.Moved));
             last = now;
         }
-        Frame(second == null ? new[] { Finger(0, q, Vector2.zero, TouchPhase.Ended) }
-                             : new[] { Finger(0, q, Vector2.zero, TouchPhase.Ended), Finger(1, q + offset, Vector2.zero, TouchPhase.Ended) });
+        Frame(Fingers(q, Vector2.zero, TouchPhase.Ended));
     }
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
