@@ -18,6 +18,7 @@ public static class Host
   key escape              the back key
   gps <lat> <lon>         a new GPS fix; gps off: GPS switched off; gps fail: GPS fails
   camera off              refuse the camera permission
+  gyro <x> <y> <z>        turn the phone to that attitude, in Euler degrees (at rest: gyro 90 0 0)
   open <panel>            open a panel by its UIPnlName (e.g. BattleTeamUI)
   wait <seconds>          let time pass
   screen                  what the player sees
@@ -118,6 +119,9 @@ public static class Host
                 break;
             case "camera":
                 Application.webCamAuthorized = w[1] != "off";
+                break;
+            case "gyro":
+                Input.gyro.attitude = Quaternion.Euler(F(w[1]), F(w[2]), F(w[3]));
                 break;
             case "open":
                 PnlMgr.Instance.Open((UIPnlName)Enum.Parse(typeof(UIPnlName), w[1]));

@@ -51,7 +51,9 @@ namespace UnityEngine
     public class Gyroscope
     {
         public bool enabled { get; set; }
-        public Quaternion attitude { get; set; } = Quaternion.identity;
+        /// <summary>At rest a phone held upright in portrait, at which the catch camera looks level
+        /// and ahead.</summary>
+        public Quaternion attitude { get; set; } = Quaternion.Euler(90, 0, 0);
     }
 
     public static class Input

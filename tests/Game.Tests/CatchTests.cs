@@ -22,14 +22,14 @@ public class CatchTests : GameTest
         Throw(2);
         Assert.Equal(2, PlayerPrefs.GetInt("Ash_boxnum"));
         Assert.Contains("Sound: ballClip", Log);
-        Do("wait 1.5");
+        Do("wait 2");
         Assert.True(pet == null);
         Assert.Equal(cfg.id + "*1*1*0\t", PlayerPrefs.GetString("Ash_spriteInfo"));
         Assert.Equal(100, PlayerPrefs.GetInt("Ash_yaoshui"));
         Assert.Equal(cfg.name + " is caught", Text("CollectUI(Clone)/Caught"));
         Assert.Null(GameObject.Find("UI Root/UICamera/CongratsUI(Clone)"));
 
-        Do("wait 2.5");
+        Do("wait 3");
         Assert.True(Shown("CongratsUI(Clone)"));
         Assert.False(Shown("CollectUI(Clone)"));
         Assert.Equal(cfg.name, Text("CongratsUI(Clone)/Name"));
@@ -85,7 +85,7 @@ public class CatchTests : GameTest
     [Fact]
     public void CameraButtonShowsTheFeedAndTurnsTheGyroViewOnAndOff()
     {
-        LureAndTap();
+        Pet pet = LureAndTap();
         Transform view = Collect.Instance.gyroCamera.transform;
         Do("click CollectUI(Clone)/CameraBtn");
         Assert.False(Host.Resolve("CollectUI(Clone)/Background").activeSelf);
@@ -102,6 +102,11 @@ public class CatchTests : GameTest
         Input.gyro.attitude = Quaternion.Euler(50, 0, 0);
         Do("wait 0.1");
         Assert.Equal(Quaternion.identity, view.localRotation);
+
+        Do("click CollectUI(Clone)/CameraBtn", "gyro 90 0 0");
+        Throw(2);
+        Do("wait 2");
+        Assert.True(pet == null);
     }
 
     [Fact]
