@@ -157,7 +157,7 @@ public class CollectPnl : Pnl
 	private void OnClickCapture (GameObject obj)
 	{
 		SoundMgr.Instance.PlayBtnSound ();
-		// A capture is still animating; the tap is ignored so tweens do not stack on captureImg.
+		// A capture is still running; the tap is ignored so tweens do not stack on captureImg.
 		if (IsCapture) {
 			return;
 		}
@@ -239,6 +239,8 @@ public class CollectPnl : Pnl
 
 	private IEnumerator CaptureScreenshot2 ()
 	{
+		// Set before the first yield and cleared after the 1 s tween and reset below.
+		IsCapture = true;
 		// ReadPixels must run after rendering finishes, otherwise the frame buffer is incomplete.
 		yield return new WaitForEndOfFrame ();
 		Rect regionToRead = new Rect (Screen.width * 0.0f, Screen.height * 0.0f, Screen.width * 1f, Screen.height * 1f);
@@ -263,9 +265,6 @@ public class CollectPnl : Pnl
 		tp.duration = 1;
 		tp.to = new Vector3 (444, -860, -1000);
 		tp.PlayForward ();
-		// Set only here, after the file is written, and cleared after the 1 s tween and reset
-		// below.
-		IsCapture = true;
 		yield return new WaitForSeconds (1);
 		captureImg.transform.localScale = Vector3.zero;
 		captureImg.transform.localPosition = new Vector3 (0, 0, -1000);
@@ -277,6 +276,7 @@ public class CollectPnl : Pnl
 		if (captureImg.gameObject.GetComponent<TweenPosition> ()!=null) {
 			Destroy (captureImg.gameObject.GetComponent<TweenPosition> ());
 		}
+		Destroy (screenShot);
 		IsCapture = false;
 	}
 

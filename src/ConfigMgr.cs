@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 /// <summary>
 /// 管理配置信息
@@ -93,7 +94,7 @@ public class ConfigMgr
                 cfgShop.type = int.Parse(lineStr[2]);
                 cfgShop.currencyType = int.Parse(lineStr[3]);
                 cfgShop.playCount = int.Parse(lineStr[4]);
-                cfgShop.price = float.Parse(lineStr[5]);
+                cfgShop.price = float.Parse(lineStr[5], CultureInfo.InvariantCulture);
                 // Add throws on a repeated id. The catch logs it, and the first row with that id
                 // is kept.
                 cfgShopDic.Add(cfgShop.id, cfgShop);
@@ -280,11 +281,11 @@ public class ConfigMgr
                 spInfo.size = int.Parse(lineStr[5]);
                 spInfo.angle = int.Parse(lineStr[6]);
                 spInfo.health = int.Parse(lineStr[7]);
-                spInfo.healtPer = float.Parse(lineStr[8]);
+                spInfo.healtPer = float.Parse(lineStr[8], CultureInfo.InvariantCulture);
                 spInfo.damage = int.Parse(lineStr[9]);
-                spInfo.damagePer = float.Parse(lineStr[10]);
+                spInfo.damagePer = float.Parse(lineStr[10], CultureInfo.InvariantCulture);
                 spInfo.strike = int.Parse(lineStr[11]);
-                spInfo.strikePer = float.Parse(lineStr[12]);
+                spInfo.strikePer = float.Parse(lineStr[12], CultureInfo.InvariantCulture);
                 // Repeated ids are skipped silently here, unlike the monster and shop tables,
                 // which log them.
                 if (!cfgSpritesDic.ContainsKey(spInfo.id))

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using Assets.Helpers;    //类库  写了拓展
 
 //物体实体 方法
@@ -19,9 +20,10 @@ public class Entity : MonoBehaviour
     //生物信息存储，并转换为字符串
     public virtual string ParseEntity()
     {
-        // Saved as "type_id_position". Vector3.ToString writes "(x, y, z)", which LoadEntity
-        // strips and splits on commas.
-        return rayType.ToString() + "_" + cfg.id + "_" + this.transform.position;
+        // Saved as "type_id_position", the position as "(x, y, z)" with invariant, round-trip
+        // numbers, which LoadEntity strips and splits on commas.
+        Vector3 p = this.transform.position;
+        return rayType.ToString() + "_" + cfg.id + "_" + string.Format(CultureInfo.InvariantCulture, "({0:R}, {1:R}, {2:R})", p.x, p.y, p.z);
     }
     //字符串转换为生物  创建生物
     public static Entity LoadEntity(string entityInfo, bool isCreateModel = true)
@@ -29,8 +31,8 @@ public class Entity : MonoBehaviour
         // Expects the layout written by ParseEntity, with the position always in the third field.
         string[] infos = entityInfo.Split('_');
         string[] posArr = infos[2].Replace("(", string.Empty).Replace(")", string.Empty).Split(',');
-        Vector3 newPos = new Vector3(float.Parse(posArr[0]), float.Parse(posArr[1]),
-                                     float.Parse(posArr[2]));
+        Vector3 newPos = new Vector3(float.Parse(posArr[0], CultureInfo.InvariantCulture), float.Parse(posArr[1], CultureInfo.InvariantCulture),
+                                     float.Parse(posArr[2], CultureInfo.InvariantCulture));
         Entity entity = null;
         if (infos[0] == RayType.Monster.ToString())
         {

@@ -101,6 +101,7 @@ public class GameMgr : MonoBehaviour
     #endregion
 
     #region GPS相关
+    Coroutine gps;
     /// <summary>
     /// 开启GPS
     /// </summary>
@@ -108,8 +109,9 @@ public class GameMgr : MonoBehaviour
     {
         Debug.Log("Connect the GPS");
         //启动GPS服务
-        StopCoroutine(_StartGPS());
-        StartCoroutine(_StartGPS());
+        if (gps != null)
+            StopCoroutine(gps);
+        gps = StartCoroutine(_StartGPS());
     }
     public void StopGPS()
     {

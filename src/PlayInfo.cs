@@ -120,14 +120,14 @@ public class PlayInfo {
         PlayerPrefs.SetString(PlayName + "_spriteInfo", content);
     }
     /// <summary>
-    /// A new species starts at count 1; an existing one gains one. Every catch is saved
+    /// A new species starts at count 1; an existing one gains num. Every catch is saved
     /// immediately.
     /// </summary>
     public void SaveSpriteInfo(CfgSprites cfgSprite, int num = 1)
     {
         if (spriteDatas.ContainsKey(cfgSprite.id))
         {
-            spriteDatas[cfgSprite.id].spriteCount++;
+            spriteDatas[cfgSprite.id].spriteCount += num;
         }
         else
         {
@@ -148,9 +148,9 @@ public class PlayInfo {
 
     /// <summary>
     /// isBattle returns team members (battle not 0), otherwise the rest. With fewer than three on
-    /// the team and more creatures owned, the team is filled in key order up to three, with battle
-    /// = index + 1. Example: two creatures, neither on the team, get battle 1 and 2. These
-    /// positions are not saved until SaveInfo runs.
+    /// the team and more creatures owned, the team is filled in key order up to three with those
+    /// not on it yet, with battle = index + 1. Example: two creatures, neither on the team, get
+    /// battle 1 and 2. These positions are not saved until SaveInfo runs.
     /// </summary>
     public List<SpriteData> GetBattleTeamSpriteDatas(bool isBattle)
     {
@@ -182,7 +182,7 @@ public class PlayInfo {
             {
                 for (int i = 0; i < tempKeys.Count; i++)
                 {
-                    if (result.Count < 3)
+                    if (result.Count < 3 && spriteDatas[tempKeys[i]].battle == 0)
                     {
                         SpriteData temp = spriteDatas[tempKeys[i]];
                         temp.battle = i + 1;

@@ -156,11 +156,11 @@ public class PnlMgr
     {
         int index = pnlList.IndexOf(name);
         // Acts only when name is in the list and an older entry follows it; otherwise the panel is
-        // not closed. With [B, A], closing B hides B and reopens A, leaving [A, B].
+        // not closed. With [B, A], closing B hides B and reopens A, leaving [A].
         if (index > -1 && index + 1 < pnlList.Count)
         {
             string lastUiName = pnlList[index + 1];
-            pnlList.RemoveAt(index + 1);
+            pnlList.RemoveRange(index, 2);
             Close(name);
             Open(lastUiName, isNext);
         }

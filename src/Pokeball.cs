@@ -49,7 +49,11 @@ public class Pokeball : MonoBehaviour {
     void Update () {
 		
 		if (holding){
-            OnTouch();
+            // A hold that loses its single finger (a second finger, a cancel) puts the ball back.
+            if (Input.touchCount != 1)
+                Rest();
+            else
+                OnTouch();
 		}
 
         if (Input.touchCount == 1)
@@ -80,7 +84,7 @@ public class Pokeball : MonoBehaviour {
 
                 
             }
-			else if(mytouch.phase==TouchPhase.Ended)
+			else if(mytouch.phase==TouchPhase.Ended && holding)
 			{
 				
 
@@ -89,8 +93,8 @@ public class Pokeball : MonoBehaviour {
 				bool isAdd=(lastMouseY <= Input.GetTouch(0).position.y)   ;
 				Debug.Log("   lastMouseY : " + lastMouseY +"    "+Input.GetTouch(0).position.y +"      "+isAdd +"      "+(Time.realtimeSinceStartup-startmoveTime) );
 
-				// Throws only on an upward finish within 1 second of the grab; otherwise the ball
-				// returns to rest.
+				// Only a held ball: throws on an upward finish within 1 second of the grab;
+				// otherwise the ball returns to rest.
 				if (isAdd&& Time.realtimeSinceStartup-startmoveTime<1 )
 				{
 					ThrowBall(Input.GetTouch(0).position);
@@ -142,6 +146,8 @@ public class Pokeball : MonoBehaviour {
 		transform.parent = mainCamera.transform;
 		curveAmount = 0;
 		CancelInvoke();
+		// A pending DoReset of an earlier throw would reset the next one.
+		StopAllCoroutines();
 		transform.position = mainCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.04f, mainCamera.nearClipPlane * 7.5f));
 		transform.localPosition = oldPosition;
 		newPosition = transform.position;

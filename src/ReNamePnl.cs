@@ -67,7 +67,6 @@ public class ReNamePnl : Pnl
 	private void OnClickExitBtn (GameObject obj)
 	{
 		SoundMgr.Instance.PlayBtnSound ();
-		SoundMgr.Instance.PlayBtnSound ();
 		// Cancel goes back to the loading screen, which sends the player here again while no name
 		// is stored.
 		PnlMgr.Instance.Open (UIPnlName.LoadingUI);

@@ -63,13 +63,17 @@ public class ShopItem : MonoBehaviour
         }
         switch (cfgShop.currencyType) {
             case 1:
-                // The reward is given right after show is called, not on an ad-finished callback,
-                // and nothing happens if no ad is loaded.
+                // The reward is given right after show is called, not on an ad-finished callback;
+                // if no ad is loaded, a gold-priced item gives its price back.
                 if (AppodealAds.Unity.Api.Appodeal.isLoaded(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO))
                 {
                     AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
                     PlayInfo.Instance.GoldNum += cfgShop.playCount;//指定金币数量
                     PnlMgr.Instance.Open(UIPnlName.DialogUI, "Win 10 gold");
+                }
+                else if (cfgShop.type == 1)
+                {
+                    PlayInfo.Instance.GoldNum += (int)cfgShop.price;
                 }
                 break;
             case 2:

@@ -73,7 +73,8 @@ public class UIModelDisplay
 
 
 	/// <summary>
-	/// Destroying the root also removes the display camera created under it.
+	/// Destroying the root also removes the display camera created under it; its render texture
+	/// is destroyed apart.
 	/// </summary>
 	public void Clear()
 	{
@@ -81,6 +82,7 @@ public class UIModelDisplay
 		{
 			UnityEngine.Object.Destroy(model.Value);
 		}
+		UnityEngine.Object.Destroy(camera.targetTexture);
 		UnityEngine.Object.Destroy(root);
 		modelList.Clear();
 	}

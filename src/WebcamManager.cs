@@ -6,13 +6,15 @@ using UnityEngine;
 /// </summary>
 public class WebcamManager : MonoBehaviour
 {
+    WebCamTexture cam;
+
     void Start()
     {
         var b = Application.HasUserAuthorization(UserAuthorization.WebCam);
         if (b)
         {
             gameObject.SetActive(true);
-            var cam = new WebCamTexture(1920, 1080);
+            cam = new WebCamTexture(1920, 1080);
             // Uses the first camera that is not front-facing; if there is none, the default device
             // is used.
             for (int i = 0; i < WebCamTexture.devices.Length; i++)
@@ -32,5 +34,18 @@ public class WebcamManager : MonoBehaviour
             PnlMgr.Instance.Open(UIPnlName.DialogUI,"请确认游戏开启了摄像机权限");
 
         }
+    }
+
+    // The camera device is held only while the feed shows.
+    void OnEnable()
+    {
+        if (cam != null)
+            cam.Play();
+    }
+
+    void OnDisable()
+    {
+        if (cam != null)
+            cam.Stop();
     }
 }

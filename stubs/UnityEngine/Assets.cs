@@ -189,6 +189,8 @@ namespace UnityEngine
         }
 
         public void Play() { isPlaying = true; }
+
+        public void Stop() { isPlaying = false; }
     }
 
     public class AudioClip : Object { }

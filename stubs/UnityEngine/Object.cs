@@ -195,6 +195,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, null, routine); }
 
+        public void StopAllCoroutines() { Engine.StopRoutines(this); }
+
         /// <summary>The stand-in has no Invoke, so there is never a pending call to cancel.</summary>
         public void CancelInvoke() { }
     }

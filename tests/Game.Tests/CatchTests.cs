@@ -68,6 +68,31 @@ public class CatchTests : GameTest
     }
 
     [Fact]
+    public void OnlyAHeldBallIsThrownOrPutBack()
+    {
+        Pet pet = LureAndTap();
+        Transform ball = Collect.Instance.pokeball.transform;
+        Vector3 rest = ball.position;
+        Vector3 p = Collect.Instance.gyroCamera.WorldToScreenPoint(rest);
+        int mark = Mark();
+        Do("tap " + p.x + " " + p.y, "wait 0.1");
+        Assert.DoesNotContain("Exception", Since(mark));
+        Assert.Equal(rest, ball.position);
+
+        Throw(1);
+        Do("swipe 100 300 100 900");
+        Assert.Equal(2, PlayerPrefs.GetInt("Ash_boxnum"));
+        Do("wait 1");
+        Assert.NotEqual(rest, ball.position);
+        p = Collect.Instance.gyroCamera.WorldToScreenPoint(ball.position);
+        Do("tap " + p.x + " " + p.y);
+        Assert.Equal(rest, ball.position);
+        Throw(2);
+        Do("wait 2");
+        Assert.True(pet == null);
+    }
+
+    [Fact]
     public void CaptureWritesAPngAndShrinksTheThumbnail()
     {
         LureAndTap();
@@ -98,12 +123,13 @@ public class CatchTests : GameTest
 
         Do("click CollectUI(Clone)/CameraBtn");
         Assert.True(Host.Resolve("CollectUI(Clone)/Background").activeSelf);
-        Assert.False(Host.Resolve("CollectUI(Clone)/Webcam").activeSelf);
+        Assert.False(Host.Resolve("CollectUI(Clone)/Webcam").activeSelf || feed.isPlaying);
         Input.gyro.attitude = Quaternion.Euler(50, 0, 0);
         Do("wait 0.1");
         Assert.Equal(Quaternion.identity, view.localRotation);
 
         Do("click CollectUI(Clone)/CameraBtn", "gyro 90 0 0");
+        Assert.True(feed.isPlaying);
         Throw(2);
         Do("wait 2");
         Assert.True(pet == null);

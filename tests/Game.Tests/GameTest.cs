@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using AppodealAds.Unity.Common;
@@ -111,8 +112,18 @@ public abstract class GameTest : IDisposable
            "click SelectSkinUI(Clone)/Scroll/Grid/SelectItem(Clone)[0]/Slot1", "click SelectSkinUI(Clone)/OK");
     }
 
+    /// <summary>A phone whose locale writes decimals with a comma, until the test ends.</summary>
+    protected static void CommaLocale()
+    {
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+    }
+
     public void Dispose()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.SetOut(stdout);
         Console.SetError(stderr);
         if (Directory.Exists(dataPath))

@@ -84,8 +84,9 @@ public class HelperTests : GameTest
 
         mgr.SetUIModelCameraFOV("Sage", 30);
         Assert.Equal(30, display.camera.fieldOfView);
+        RenderTexture texture = display.camera.targetTexture;
         mgr.Clear();
         Host.Frames(1);
-        Assert.True(model == null && display.root == null);
+        Assert.True(model == null && display.root == null && texture == null);
     }
 }

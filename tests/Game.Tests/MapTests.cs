@@ -58,6 +58,11 @@ public class MapTests : GameTest
         Restart();
         Do("click LoadingUI(Clone)/Click", "wait 1");
         Assert.Equal(before, All<Entity>().Select(e => e.ParseEntity()).OrderBy(s => s).ToArray());
+
+        CommaLocale();
+        Restart();
+        Do("click LoadingUI(Clone)/Click", "wait 1");
+        Assert.Equal(before, All<Entity>().Select(e => e.ParseEntity()).OrderBy(s => s).ToArray());
     }
 
     [Fact]

@@ -30,13 +30,15 @@ public class ProfileTests : GameTest
     public void BattleTeamFillsThreePlacesAndListsTheRest()
     {
         NewPlayer();
-        foreach (CfgSprites cfg in ConfigMgr.Instance.GetCfgSprites().Take(4))
+        PlayInfo.Instance.SaveSpriteInfo(ConfigMgr.Instance.GetcfgSprite(1));
+        Do("open BattleTeamUI");
+        foreach (CfgSprites cfg in ConfigMgr.Instance.GetCfgSprites().Skip(1).Take(3))
             PlayInfo.Instance.SaveSpriteInfo(cfg);
         Do("open BattleTeamUI", "wait 0.6");
         Assert.Equal("Caught:4/5", Text("BattleTeamUI(Clone)/Caught/Label"));
         Assert.Equal(new[] { "Emberling", "Dewdrop", "Thornback" },
-            new[] { 1, 2, 3 }.Select(i => Text("BattleTeamUI(Clone)/Team/TeamItem(Clone)/Slot" + i + "/Name")));
-        Assert.Equal("icon_emberling", Find<UISprite>("BattleTeamUI(Clone)/Team/TeamItem(Clone)/Slot1/Icon").spriteName);
+            new[] { 1, 2, 3 }.Select(i => Text("BattleTeamUI(Clone)/Team/TeamItem(Clone)[1]/Slot" + i + "/Name")));
+        Assert.Equal("icon_emberling", Find<UISprite>("BattleTeamUI(Clone)/Team/TeamItem(Clone)[1]/Slot1/Icon").spriteName);
         Assert.Single(Host.Resolve("BattleTeamUI(Clone)/Caught/Grid").GetComponentsInChildren<TeamItem>());
     }
 

@@ -27,6 +27,11 @@ public class TableTests : GameTest
         IEnumerable<string> preNames = cfg.GetCfgHeros().Select(h => h.preName)
             .Concat(cfg.GetCfgSprites().Select(s => s.preName)).Concat(cfg.GetCfgMonsters().Select(m => m.preName));
         Assert.All(preNames, name => Assert.NotNull(Object.Instantiate(cfg.GetModel(name))));
+
+        CommaLocale();
+        cfg = new ConfigMgr();
+        cfg.Init();
+        Assert.Equal(1.1f, cfg.GetcfgSprite(1).healtPer);
     }
 
     [Fact]
