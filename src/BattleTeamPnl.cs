@@ -23,7 +23,7 @@ public class BattleTeamPnl : Pnl {
     {
         base.Open();
         battleItemObj = AssetsManager.LoadResource<GameObject>("UI/TeamItem");
-        GameObject battleItem = Instantiate(battleItemObj) as GameObject;
+        GameObject battleItem = Instantiate(battleItemObj);
         battleItem.transform.parent = battleTeamObj.transform;
         battleItem.transform.localPosition = Vector3.zero;
         TeamItem t = battleItem.GetComponent<TeamItem>();
@@ -38,7 +38,7 @@ public class BattleTeamPnl : Pnl {
             // so 7 creatures give groups of 3, 3 and 1.
             for (int i = 0; i < nonTeamItems.Count;i+=3)
             {
-                battleItem = Instantiate(battleItemObj) as GameObject;
+                battleItem = Instantiate(battleItemObj);
                 battleItem.transform.parent = caughtObj.transform;
                 battleItem.transform.localPosition = Vector3.zero;
                 TeamItem t2 = battleItem.GetComponent<TeamItem>();

@@ -301,7 +301,7 @@ public class CollectPnl : Pnl
 	/// </summary>
 	private GameObject CreateModel (string name, GameObject parentObj)
 	{
-		GameObject ballObj = Instantiate (ConfigMgr.Instance.GetModel (name)) as GameObject;
+		GameObject ballObj = Instantiate (ConfigMgr.Instance.GetModel (name));
 		if (ballObj.GetComponent<BoxCollider> () != null) {
 			Destroy (ballObj.GetComponent<BoxCollider> ());
 		}

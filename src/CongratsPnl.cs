@@ -49,7 +49,7 @@ public class CongratsPnl : Pnl
 
 	private GameObject CreateModel (string name, GameObject parentObj)
 	{
-		GameObject ballObj = Instantiate (ConfigMgr.Instance.GetModel (name)) as GameObject;
+		GameObject ballObj = Instantiate (ConfigMgr.Instance.GetModel (name));
 		if (ballObj.GetComponent<CharacterController> () != null) {
 			Destroy (ballObj.GetComponent<CharacterController> ());
 		}

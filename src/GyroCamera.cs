@@ -46,8 +46,7 @@ public class GyroCamera : MonoBehaviour
         rotFix = new Quaternion(0f, 0f, 1f, 0f);
         mNormalize = (gyro.attitude * rotFix).eulerAngles;
 
-        Vector3 v = new Vector3(90, 180, 0);
-        camParent.transform.rotation = Quaternion.Euler(v);
+        camParent.transform.rotation = Quaternion.Euler(90, 180, 0);
 
         gyroEnabled = true;
     }

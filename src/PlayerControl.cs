@@ -39,7 +39,7 @@ public class PlayerControl : MonoBehaviour {
 		if(follow != null)
 			Destroy(follow.gameObject);
 
-        GameObject model = Instantiate(ConfigMgr.Instance.GetModel(PlayInfo.Instance.modelName)) as GameObject;
+        GameObject model = Instantiate(ConfigMgr.Instance.GetModel(PlayInfo.Instance.modelName));
 		model.transform.parent = moveAvatar.transform;
 		model.transform.localPosition = Vector3.zero;
 		model.transform.localScale = Vector3.one * 10;
@@ -47,7 +47,7 @@ public class PlayerControl : MonoBehaviour {
 		follow = model.AddComponent<Follow>();
 		follow.TargetObj = moveAvatar.transform;
 		
-		GameObject effectObj = Instantiate(AssetsManager.LoadResource<GameObject>("Particles/quan1")) as GameObject;
+		GameObject effectObj = Instantiate(AssetsManager.LoadResource<GameObject>("Particles/quan1"));
 		effectObj.transform.parent = model.transform;
 		effectObj.transform.localPosition=Vector3.up*0;
 		effectObj.transform.localScale=Vector3.one*30;

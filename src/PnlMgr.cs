@@ -79,7 +79,6 @@ public class PnlMgr
 
     public void Close(string name, bool isDestory = false)
     {
-        List<string> keys = new List<string>(cacheUIDic.Keys);
         if (cacheUIDic.ContainsKey(name))
         {
             // Without isDestory the panel stays cached. Destroying it removes the cache entry, so

@@ -63,7 +63,7 @@ public class SelectItem : MonoBehaviour {
     /// stays still and has no physics.
     /// </summary>
     GameObject CreateModel(CfgHeros hero,GameObject parentObj) {
-        var model = Instantiate(ConfigMgr.Instance.GetModel(hero.preName)) as GameObject;
+        var model = Instantiate(ConfigMgr.Instance.GetModel(hero.preName));
         GameMgr.ChangeShader(model, new Color(180f / 255f, 180f / 255f, 180f / 255f), "Glow 11/Unity/Self-Illumin/Diffuse", "JusGameShader/Characters/CharactersTemplateWithNormal");
         if (model.GetComponent<Animator>() != null) {
             Destroy(model.GetComponent<Animator>());

@@ -73,7 +73,7 @@ public class SkinInfoPnl : Pnl
     void CreateModel(CfgHeros hero, GameObject parentObj)
     {
 
-        modelObj = Instantiate(ConfigMgr.Instance.GetModel(hero.preName)) as GameObject;
+        modelObj = Instantiate(ConfigMgr.Instance.GetModel(hero.preName));
         GameMgr.ChangeShader(modelObj ,new Color(103f / 255f, 103f / 255f, 103f / 255f),"Glow 11/Unity/Self-Illumin/Diffuse", "JusGameShader/Characters/CharactersTemplateWithNormal");
         modelObj.transform.parent = parentObj.transform;
         // Placed at z -500 and scaled by 300 so it shows at UI size in front of the panel.

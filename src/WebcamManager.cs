@@ -10,8 +10,7 @@ public class WebcamManager : MonoBehaviour
 
     void Start()
     {
-        var b = Application.HasUserAuthorization(UserAuthorization.WebCam);
-        if (b)
+        if (Application.HasUserAuthorization(UserAuthorization.WebCam))
         {
             gameObject.SetActive(true);
             cam = new WebCamTexture(1920, 1080);
@@ -25,8 +24,7 @@ public class WebcamManager : MonoBehaviour
                     break;
                 }
             }
-            var mat = GetComponent<Renderer>();
-            mat.material.mainTexture = cam;
+            GetComponent<Renderer>().material.mainTexture = cam;
             cam.Play();
         }
         else {
