@@ -161,7 +161,7 @@ public class CollectPnl : Pnl
 		if (IsCapture) {
 			return;
 		}
-		StartCoroutine (CaptureScreenshot2 ());
+		StartCoroutine (CaptureScreenshot ());
 	}
 
 	List<Coroutine> waitDos = new List<Coroutine> ();
@@ -237,7 +237,7 @@ public class CollectPnl : Pnl
 		watchObj.SetActive (PlayInfo.Instance.boxNum <= 0);
 	}
 
-	private IEnumerator CaptureScreenshot2 ()
+	private IEnumerator CaptureScreenshot ()
 	{
 		// Set before the first yield and cleared after the 1 s tween and reset below.
 		IsCapture = true;
@@ -301,25 +301,25 @@ public class CollectPnl : Pnl
 	/// </summary>
 	private GameObject CreateModel (string name, GameObject parentObj)
 	{
-		GameObject ballObj = Instantiate (ConfigMgr.Instance.GetModel (name));
-		if (ballObj.GetComponent<BoxCollider> () != null) {
-			Destroy (ballObj.GetComponent<BoxCollider> ());
+		GameObject model = Instantiate (ConfigMgr.Instance.GetModel (name));
+		if (model.GetComponent<BoxCollider> () != null) {
+			Destroy (model.GetComponent<BoxCollider> ());
 		}
-		if (ballObj.GetComponent<CharacterController> () != null) {
-			Destroy (ballObj.GetComponent<CharacterController> ());
+		if (model.GetComponent<CharacterController> () != null) {
+			Destroy (model.GetComponent<CharacterController> ());
 		}
-		ballTriggerEnter = ballObj.AddComponent<BallTriggerEnter> ();
+		ballTriggerEnter = model.AddComponent<BallTriggerEnter> ();
 
-		ballObj.transform.parent = parentObj.transform;
-		ballObj.transform.localPosition = new Vector3 (0, 0, 0);
-		ballObj.transform.localRotation = Quaternion.Euler (new Vector3 (0, -155, 0));
-		ballObj.transform.localScale = Vector3.one * 120f;
+		model.transform.parent = parentObj.transform;
+		model.transform.localPosition = new Vector3 (0, 0, 0);
+		model.transform.localRotation = Quaternion.Euler (new Vector3 (0, -155, 0));
+		model.transform.localScale = Vector3.one * 120f;
 
-		foreach (Transform item in ballObj.GetComponentsInChildren<Transform>()) {
+		foreach (Transform item in model.GetComponentsInChildren<Transform>()) {
 			// Every child goes to the UI layer so the copy renders with the UI rather than the
 			// scene.
 			item.gameObject.layer = LayerMask.NameToLayer ("UI");
 		} 
-		return ballObj;
+		return model;
 	}
 }

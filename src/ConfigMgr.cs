@@ -66,7 +66,7 @@ public class ConfigMgr
         ReadCfgSprites();
         ReadCfgMonsters();
         ReadCfgSpriteLevelUp();
-        ReadCfgStop();
+        ReadCfgShop();
     }
 
     #region 读取商店信息配置文件
@@ -76,7 +76,7 @@ public class ConfigMgr
     /// asset. A row that fails to parse, including a blank trailing line, is logged and skipped
     /// without stopping the load.
     /// </summary>
-    void ReadCfgStop()
+    void ReadCfgShop()
     {
         TextAsset file = AssetsManager.LoadResource<TextAsset>(JsonPath + "Shop");
         string[] fileStr = file.text.Split('\n');

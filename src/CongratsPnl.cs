@@ -49,22 +49,22 @@ public class CongratsPnl : Pnl
 
 	private GameObject CreateModel (string name, GameObject parentObj)
 	{
-		GameObject ballObj = Instantiate (ConfigMgr.Instance.GetModel (name));
-		if (ballObj.GetComponent<CharacterController> () != null) {
-			Destroy (ballObj.GetComponent<CharacterController> ());
+		GameObject model = Instantiate (ConfigMgr.Instance.GetModel (name));
+		if (model.GetComponent<CharacterController> () != null) {
+			Destroy (model.GetComponent<CharacterController> ());
 		}
-		ballObj.transform.parent = parentObj.transform;
-		ballObj.transform.localPosition = Vector3.zero;
+		model.transform.parent = parentObj.transform;
+		model.transform.localPosition = Vector3.zero;
 
 		// World rotation is set here, so the parent's rotation does not apply to the model.
-		ballObj.transform.rotation = Quaternion.Euler (new Vector3 (0, -155, 0));
-		ballObj.transform.localScale = Vector3.one * 2f;
+		model.transform.rotation = Quaternion.Euler (new Vector3 (0, -155, 0));
+		model.transform.localScale = Vector3.one * 2f;
 
 
 
-		foreach (Transform item in ballObj.GetComponentsInChildren<Transform>()) {
+		foreach (Transform item in model.GetComponentsInChildren<Transform>()) {
 			item.gameObject.layer = LayerMask.NameToLayer ("UI");
 		} 
-		return ballObj;
+		return model;
 	}
 }

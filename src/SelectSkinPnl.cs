@@ -67,13 +67,13 @@ public class SelectSkinPnl : Pnl
         // Steps three heroes per row; e.g. 7 heroes make rows at i = 0, 3, 6, and the last row
         // gets null for its missing two slots.
         for (int i = 0; i < cfglist.Count;i+=3) {
-            var cachData = Instantiate(prefab);
-            cachData.transform.parent = grid.transform;
-            cachData.transform.localScale = Vector3.one;
+            var row = Instantiate(prefab);
+            row.transform.parent = grid.transform;
+            row.transform.localScale = Vector3.one;
             // position is set in world space, not localPosition; the grid reposition below lays
             // the rows out again.
-            cachData.transform.position = Vector3.zero;
-            var item = cachData.GetComponent<SelectItem>();
+            row.transform.position = Vector3.zero;
+            var item = row.GetComponent<SelectItem>();
             item.SetData(i + 1, cfglist[i],((i+1) >= cfglist.Count? null:cfglist[i+1]),((i + 2) >= cfglist.Count?null:cfglist[i + 2]));
             selectItems.Add(item);
         }
