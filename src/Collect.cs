@@ -42,7 +42,7 @@ public class Collect : MonoBehaviour {
     private System.Action callSuccess;
     private System.Action ThrowBallSuccess;
 
-    public Vector3 GetSceen()
+    public Vector3 GetScreen()
     {
         return gyroCamera.WorldToScreenPoint(mModel.transform.position);
     }

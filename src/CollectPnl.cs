@@ -284,7 +284,7 @@ public class CollectPnl : Pnl
 	{
 		if (collect != null) {
 			// Keeps the name label over the creature's screen position, even after a catch.
-			name.transform.position = PnlMgr.Instance.uiCamera.ScreenToWorldPoint (collect.GetSceen ()) + nameoffset;
+			name.transform.position = PnlMgr.Instance.uiCamera.ScreenToWorldPoint (collect.GetScreen ()) + nameoffset;
 		}
 		if (isCaughtSuccess) {
 			return;

@@ -202,18 +202,18 @@ public class GameMgr : MonoBehaviour
     /// <param name="oldshaderName"></param>
     public static void ChangeShader(GameObject obj, Color color, string newShaderName = "Glow 11/Unity/Self-Illumin/Diffuse", string oldshaderName = "FenneRoShader/Characters/CharactersTemplateWithNormal")
     {
-        SkinnedMeshRenderer[] palyerrenderer = obj.GetComponentsInChildren<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer[] renderers = obj.GetComponentsInChildren<SkinnedMeshRenderer>();
         // Shader.Find returns null when the shader is not included in the build.
         Shader newShader = Shader.Find(newShaderName);
-        for (int j = 0; j < palyerrenderer.Length; j++)
+        for (int j = 0; j < renderers.Length; j++)
         {
             // Each renderer gets a new material copy, so materials shared with other objects keep
             // their shader.
-            Material materialShader = new Material(palyerrenderer[j].material);
+            Material materialShader = new Material(renderers[j].material);
             materialShader.shader = newShader;
             materialShader.SetColor("_Color", color);
 
-            palyerrenderer[j].material = materialShader;//换shader
+            renderers[j].material = materialShader;//换shader
         }
     }
 }

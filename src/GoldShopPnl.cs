@@ -34,7 +34,7 @@ public class GoldShopPnl : Pnl
 	{
 		base.Open ();
 
-		UIEventListener.Get (ColseBtn.gameObject).onClick = OnClickColseBtn;
+		UIEventListener.Get (ColseBtn.gameObject).onClick = OnClickCloseBtn;
 		UIEventListener.Get (GetFreeCubes.gameObject).onClick = OnClickGetFreeCubesBtn;
 		SetGoldNum ();
 
@@ -70,7 +70,7 @@ public class GoldShopPnl : Pnl
 	/// <summary>
 	/// 关闭按钮
 	/// </summary>
-	private void OnClickColseBtn (GameObject obj)
+	private void OnClickCloseBtn (GameObject obj)
 	{
 		SoundMgr.Instance.PlayBtnSound ();
 		PnlMgr.Instance.Open (UIPnlName.MainUI);

@@ -230,7 +230,7 @@ public class HerosControl : MonoBehaviour
         // which is also when the effect is destroyed.
         CfgSprites cfgSp = sprites[Random.Range(0, sprites.Count)];
         Vector3 targetPos = GetModelPos(minDistance, true);
-        CreteEffectModel(targetPos);
+        CreateEffectModel(targetPos);
         GameMgr.Instance.WaitDo(2, () =>
         {
             Entity entity = CreateModel(cfgSp.preName, targetPos, RayType.Pet, cfgSp);
@@ -262,7 +262,7 @@ public class HerosControl : MonoBehaviour
     }
 
     #region 生成传送特效
-    private void CreteEffectModel(Vector3 pos)
+    private void CreateEffectModel(Vector3 pos)
     {
         GameObject effect = GameObject.Instantiate(AssetsManager.LoadResource<GameObject>("Particles/shuaguai_xiaobing_"));
         effect.transform.position = pos;
@@ -274,9 +274,9 @@ public class HerosControl : MonoBehaviour
     /// 生成模型
     /// </summary>
     /// <param name="cfg">模型配置</param>
-    /// <param name="distacne">生成距离</param>
+    /// <param name="distance">生成距离</param>
     /// <returns></returns>
-    Entity CreateModel(Config cfg, float distacne)
+    Entity CreateModel(Config cfg, float distance)
     {
         string preName = string.Empty;
         RayType type = RayType.None;
@@ -302,18 +302,18 @@ public class HerosControl : MonoBehaviour
         }
         #endregion
 
-        return CreateModel(preName, GetModelPos(distacne, true), type, cfg);
+        return CreateModel(preName, GetModelPos(distance, true), type, cfg);
     }
     /// <summary>
     /// 获取模型坐标
     /// </summary>
-    Vector3 GetModelPos(float distacne, bool isFirset = false)
+    Vector3 GetModelPos(float distance, bool isFirst = false)
     {
-        if (isFirset)
+        if (isFirst)
             count = 0;
         count++;
-        float x = Random.Range(-distacne, distacne) * 怪物出生间距;
-        float z = Random.Range(-distacne, distacne) * 怪物出生间距;
+        float x = Random.Range(-distance, distance) * 怪物出生间距;
+        float z = Random.Range(-distance, distance) * 怪物出生间距;
 
         Vector3 pos = hero.transform.position + new Vector3(x, 1, z);
         if (count > maxCount)
@@ -331,7 +331,7 @@ public class HerosControl : MonoBehaviour
                 // Any tracked entity within 20 units rejects the spot, and a new one is drawn.
                 if (Vector3.Distance(pos, entitys[i].transform.position) <= 20)
                 {
-                    return GetModelPos(distacne, false);
+                    return GetModelPos(distance, false);
                 }
             }
         }

@@ -43,7 +43,7 @@ public class OtherShopPnl : Pnl
 	{
 		base.Open ();
 
-		UIEventListener.Get (ColseBtn.gameObject).onClick = OnClickColseBtn;
+		UIEventListener.Get (ColseBtn.gameObject).onClick = OnClickCloseBtn;
 		UIEventListener.Get (GetFreeCubes.gameObject).onClick = OnClickGetFreeCubesBtn;
 		UIEventListener.Get (GoldShopBtn.gameObject).onClick = OnClickGoldShopBtn;
 
@@ -75,7 +75,7 @@ public class OtherShopPnl : Pnl
 	/// <summary>
 	/// 关闭按钮
 	/// </summary>
-	private void OnClickColseBtn (GameObject obj)
+	private void OnClickCloseBtn (GameObject obj)
 	{
 		SoundMgr.Instance.PlayBtnSound ();
 		PnlMgr.Instance.Open (UIPnlName.MainUI);

@@ -108,7 +108,7 @@ public class ShopPnl : Pnl
         settingPnl.gameObject.SetActive(false);
         // The toggles are read again on every Open, so they follow the current player's name.
         SettingBtnClickEvent();
-        UIEventListener.Get(ColseBtn.gameObject).onClick = OnClickColseBtn;
+        UIEventListener.Get(ColseBtn.gameObject).onClick = OnClickCloseBtn;
         UIEventListener.Get(SettingBtn.gameObject).onClick = OnClickSettingBtn;
         UIEventListener.Get(GoldShopBtn.gameObject).onClick = OnClickGoldShopBtn;
         UIEventListener.Get(GetFreeCubes.gameObject).onClick = OnClickGetFreeCubesBtn;
@@ -142,7 +142,7 @@ public class ShopPnl : Pnl
         base.Close();
     }
 
-    void OnClickColseBtn(GameObject obj) {
+    void OnClickCloseBtn(GameObject obj) {
         SoundMgr.Instance.PlayBtnSound();
         PnlMgr.Instance.Open(UIPnlName.MainUI);
         Close();
