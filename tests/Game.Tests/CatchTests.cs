@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 to 11: the catch, the catch screen's camera and capture, and the congratulations.</summary>
+/// <summary>The catch, the catch screen's camera and capture, and the congratulations.</summary>
 public class CatchTests : GameTest
 {
     public CatchTests()

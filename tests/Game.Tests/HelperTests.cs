@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21: FindGrandChild, ChangeShader, UIEffect, TitleManager and UIModelDisplay.</summary>
+/// <summary>FindGrandChild, ChangeShader, UIEffect, TitleManager and UIModelDisplay.</summary>
 public class HelperTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5 to 8 and 19: the main map, its restore, the lure, taps on the map and the view.</summary>
+/// <summary>The main map, its restore, the lure, taps on the map and the view.</summary>
 public class MapTests : GameTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using GoMap;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 20: the map's building, park, water and road meshes.</summary>
+/// <summary>The map's building, park, water and road meshes.</summary>
 public class MeshTests : GameTest
 {
     /// <summary>An L-shaped outline, so the triangulation has a reflex corner to get round.</summary>

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15 to 18: the profile, the battle team, the dialog and the back key.</summary>
+/// <summary>The profile, the battle team, the dialog and the back key.</summary>
 public class ProfileTests : GameTest
 {
     [Fact]

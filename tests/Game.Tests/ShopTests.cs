@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12 to 14: the shop hub with its settings, the gold shop and the other shop.</summary>
+/// <summary>The shop hub with its settings, the gold shop and the other shop.</summary>
 public class ShopTests : GameTest
 {
     public ShopTests()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 4: the start, the loading tap, the name and the hero picker.</summary>
+/// <summary>The start, the loading tap, the name and the hero picker.</summary>
 public class StartTests : GameTest
 {
     [Fact]

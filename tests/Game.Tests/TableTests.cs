@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 22: the tables, their rules and lookups, and the views and models they name.</summary>
+/// <summary>The tables, their rules and lookups, and the views and models they name.</summary>
 public class TableTests : GameTest
 {
     [Fact]
