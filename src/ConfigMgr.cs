@@ -10,7 +10,7 @@ public class ConfigMgr
     /// <summary>
     /// Folder under Resources that holds the tab-separated tables.
     /// </summary>
-    public string JsonPath = "configs/";
+    public string ConfigPath = "configs/";
 
 
     #region 数据库
@@ -78,7 +78,7 @@ public class ConfigMgr
     /// </summary>
     void ReadCfgShop()
     {
-        TextAsset file = AssetsManager.LoadResource<TextAsset>(JsonPath + "Shop");
+        TextAsset file = AssetsManager.LoadResource<TextAsset>(ConfigPath + "Shop");
         string[] fileStr = file.text.Split('\n');
 
         string[] lineStr1 = fileStr[1].Split('\t');//解析列，第0项没用，主要的服务客户端的注释
@@ -133,7 +133,7 @@ public class ConfigMgr
     /// </summary>
     void ReadCfgSpriteLevelUp()
     {
-        TextAsset file = AssetsManager.LoadResource<TextAsset>(JsonPath + "SpriteLevelUp");
+        TextAsset file = AssetsManager.LoadResource<TextAsset>(ConfigPath + "SpriteLevelUp");
         string[] fileStr = file.text.Split('\n');
 
         string[] lineStr1 = fileStr[1].Split('\t');//解析列，第0项没用，主要的服务客户端的注释
@@ -179,7 +179,7 @@ public class ConfigMgr
     #region 读取怪物信息
     void ReadCfgMonsters()
     {
-        TextAsset file = AssetsManager.LoadResource<TextAsset>(JsonPath + "Monsters");
+        TextAsset file = AssetsManager.LoadResource<TextAsset>(ConfigPath + "Monsters");
         string[] fileStr = file.text.Split('\n');
 
         string[] lineStr1 = fileStr[1].Split('\t');//解析列，第0项没用，主要的服务客户端的注释
@@ -262,7 +262,7 @@ public class ConfigMgr
     #region 读取精灵配置文件
     void ReadCfgSprites()
     {
-        TextAsset file = AssetsManager.LoadResource<TextAsset>(JsonPath + "sprites");
+        TextAsset file = AssetsManager.LoadResource<TextAsset>(ConfigPath + "sprites");
         string[] fileStr = file.text.Split('\n');
 
         string[] lineStr1 = fileStr[1].Split('\t');//解析列，第0项没用，主要的服务客户端的注释
@@ -325,7 +325,7 @@ public class ConfigMgr
     #region 读取英雄配置文件
     void ReadCfgHeros()
     {
-        TextAsset file = AssetsManager.LoadResource<TextAsset>(JsonPath + "heros");
+        TextAsset file = AssetsManager.LoadResource<TextAsset>(ConfigPath + "heros");
         string[] fileStr = file.text.Split('\n');
 
         string[] lineStr1 = fileStr[1].Split('\t');//解析列，第0项没用，主要的服务客户端的注释

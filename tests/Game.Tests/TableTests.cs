@@ -38,7 +38,7 @@ public class TableTests : GameTest
     public void BadAndRepeatedRowsAreSkipped()
     {
         ConfigMgr cfg = new ConfigMgr();
-        cfg.JsonPath = "badconfigs/";
+        cfg.ConfigPath = "badconfigs/";
         int mark = Mark();
         cfg.Init();
         Assert.Equal("Ranger", cfg.GetCfgHeros(1).name);
